@@ -15,14 +15,14 @@ namespace Galrarix.Melretra.StartSw
         {
             try
             {
-                var ls = Process.GetProcessesByName("SLDWORKS");
+                var processes = Process.GetProcessesByName("SLDWORKS");
                 var sw = Storge.GetValue("sw_path", "");
 
-                if (ls.Length > 0)
+                if (processes.Length > 0)
                 {
                     if (string.IsNullOrWhiteSpace(sw))
                     {
-                        Storge.SetValue("sw_path", ls[0].MainModule.FileName);
+                        Storge.SetValue("sw_path", processes[0].MainModule.FileName);
                     }
                     return;
                 }
@@ -55,9 +55,9 @@ namespace Galrarix.Melretra.StartSw
             }
 
             var drives = Environment.GetLogicalDrives();
-            foreach (var i in drives)
+            foreach (var drive in drives)
             {
-                var dirs = Directory.GetDirectories(i, "*program*");
+                var dirs = Directory.GetDirectories(drive, "*program*");
                 foreach (var item in dirs)
                 {
                     var sw = GetSwPathInDir(item);
@@ -66,7 +66,7 @@ namespace Galrarix.Melretra.StartSw
                         return sw;
                     }
                 }
-                var sw1 = GetSwPathInDir(i);
+                var sw1 = GetSwPathInDir(drive);
                 if (!string.IsNullOrWhiteSpace(sw1))
                 {
                     return sw1;
@@ -77,10 +77,10 @@ namespace Galrarix.Melretra.StartSw
 
         private static string GetSwPathInDir(string path)
         {
-            var dirs2 = Directory.GetDirectories(path, "*solidworks*");
-            foreach (var item2 in dirs2)
+            var dirs = Directory.GetDirectories(path, "*solidworks*");
+            foreach (var item in dirs)
             {
-                var files = Directory.GetFiles(item2, exeName, SearchOption.AllDirectories);
+                var files = Directory.GetFiles(item, exeName, SearchOption.AllDirectories);
                 if (files.Length > 0)
                 {
                     return files[0];
